@@ -57,6 +57,7 @@ namespace LanguageGenerator
             if (arguments.Any(tpl => tpl.parameter == "encoding"))
             {
                 var encoding = arguments.First(tpl => tpl.parameter == "encoding").value;
+                Encoding.RegisterProvider(CodePagesEncodingProvider.Instance);
                 return Encoding.GetEncoding(encoding);
             }
             return Encoding.UTF8;
