@@ -111,6 +111,7 @@ namespace LanguageGenerator.Tests
         [Fact]
         public void EncodingReadsTheTableInThatCodePage()
         {
+            // Latin1 writes ß as 0xDF, the same byte as windows-1252.
             var dir = CreateTable("Key;en;de\nmenu.close;Close;Schließen\n", Encoding.Latin1);
 
             Run($"workingDir={dir}", "encoding=windows-1252");
