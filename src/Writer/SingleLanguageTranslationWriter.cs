@@ -7,8 +7,7 @@ using LanguageGenerator.Reader;
 namespace LanguageGenerator.Writer
 {
     /// <summary>
-    /// Writes nested groups as JSON objects; keys and values are emitted verbatim, so quotes or
-    /// backslashes in the table are not escaped.
+    /// Writes nested groups as JSON objects; quotes and backslashes in keys and values are escaped.
     /// </summary>
     internal class SingleLanguageTranslationWriter
     {
@@ -43,20 +42,25 @@ namespace LanguageGenerator.Writer
                 var isLast = (index + 1) == translationGroup.Translations.Length;
                 // The comma is left off only the last plain entry when no sub-groups follow,
                 // because sub-groups are always written after plain entries.
-                await writer.WriteLineAsync($"{indent}\"{translation.Key}\": \"{translation.Value}\"" + (isLast && !hasSubGroups ? "" : ",")).ConfigureAwait(false);
+                await writer.WriteLineAsync($"{indent}\"{Escape(translation.Key)}\": \"{Escape(translation.Value)}\"" + (isLast && !hasSubGroups ? "" : ",")).ConfigureAwait(false);
             }
 
             for (var index = 0; index < translationGroup.SubGroups.Length; index++)
             {
                 var group = translationGroup.SubGroups[index];
                 var isLast = (index + 1) == translationGroup.SubGroups.Length;
-                await writer.WriteAsync($"{indent}\"{group.Key}\":").ConfigureAwait(false);
+                await writer.WriteAsync($"{indent}\"{Escape(group.Key)}\":").ConfigureAwait(false);
                 await WriteGroupContent(writer, group, indentCount + DefaultIndent).ConfigureAwait(false);
                 // The line break comes after the nested closing brace, so the comma sits on the
                 // same line as that brace.
                 await writer.WriteLineAsync(isLast ? "" : ",").ConfigureAwait(false);
             }
             await writer.WriteAsync(CreateIndent(indentCount - DefaultIndent) + "}").ConfigureAwait(false);
+        }
+
+        private static string Escape(string text)
+        {
+            return text.Replace("\\", "\\\\").Replace("\"", "\\\"");
         }
 
         /// <summary>

@@ -130,7 +130,7 @@ namespace LanguageGenerator.Tests
         [Fact]
         public void KeysOfMixedDepthNestIntoValidJson()
         {
-            var dir = CreateTable("Key;en\na.x;1\nmenu.file;2\nab.c;3\nmenu.edit.copy;4\nmenu.edit.paste;5\nmenu.close;6\nmenu.edit.deep.key;7\n");
+            var dir = CreateTable("Key;en\na.x;1\nmenu.file;2\nab.c;3\nmenu.edit.copy;4\nmenu.edit.paste;5\nmenu.close;6\nmenu.edit.deep.key;7\nquote.\"a\".b;say \"hi\" \\o/\n");
 
             Run($"workingDir={dir}");
 
@@ -142,6 +142,7 @@ namespace LanguageGenerator.Tests
             Assert.Equal("6", menu.GetProperty("close").GetString());
             Assert.Equal("5", menu.GetProperty("edit").GetProperty("paste").GetString());
             Assert.Equal("7", menu.GetProperty("edit").GetProperty("deep").GetProperty("key").GetString());
+            Assert.Equal("say \"hi\" \\o/", root.GetProperty("quote").GetProperty("\"a\"").GetProperty("b").GetString());
         }
     }
 }
