@@ -25,8 +25,8 @@ namespace LanguageGenerator
             // UTF-8, without a default language and with logging on.
             if (!args.Any())
             {
-                var cvsPath = new FileInfo(Path.Combine(Environment.CurrentDirectory, "translations.csv"));
-                return new Converter(cvsPath, Encoding.UTF8);
+                var currentDirectoryCsv = new FileInfo(Path.Combine(Environment.CurrentDirectory, "translations.csv"));
+                return new Converter(currentDirectoryCsv, Encoding.UTF8);
             }
 
             var parameters = args
@@ -41,11 +41,11 @@ namespace LanguageGenerator
                 }).ToArray();
 
             var workingDir = GetWorkingDir(parameters);
-            var cvsPath2 = new FileInfo(Path.Combine(workingDir, "translations.csv"));
+            var csv = new FileInfo(Path.Combine(workingDir, "translations.csv"));
             var defaultLanguage = GetDefaultLanguage(parameters);
             var verbose = GetVerbose(parameters);
             var encoding = GetEncoding(parameters);
-            return new Converter(cvsPath2, encoding, defaultLanguage, verbose);
+            return new Converter(csv, encoding, defaultLanguage, verbose);
         }
 
         /// <summary>
@@ -56,9 +56,9 @@ namespace LanguageGenerator
         {
             if (arguments.Any(tpl => tpl.parameter == "encoding"))
             {
-                var encoding = arguments.First(tpl => tpl.parameter == "encoding").value;
+                var encodingName = arguments.First(tpl => tpl.parameter == "encoding").value;
                 Encoding.RegisterProvider(CodePagesEncodingProvider.Instance);
-                return Encoding.GetEncoding(encoding);
+                return Encoding.GetEncoding(encodingName);
             }
             return Encoding.UTF8;
         }
