@@ -87,11 +87,10 @@ namespace LanguageGenerator.Reader
         /// </summary>
         public bool HasSubKeys(RawTranslationKey key)
         {
-            var length = key.FullName.Length + 1;
-            if (FullName.Length > length)
+            var prefixLength = key.FullName.Length + 1;
+            if (FullName.Length > prefixLength)
             {
-                var line1 = this.FullName.Substring(key.FullName.Length + 1);
-                return line1.Contains(".");
+                return FullName.Substring(prefixLength).Contains(".");
             }
             return false;
         }
