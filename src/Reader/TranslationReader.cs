@@ -37,33 +37,28 @@ namespace LanguageGenerator.Reader
                 // they first appear in the file.
                 var key = new RawTranslationKey(prefix.Value, rawRemain.First().Key.Parts[depth]);
 
-                (RawTranslationKey Key, string[] Values)[] currentRoot = rawRemain
+                (RawTranslationKey Key, string[] Values)[] currentRows = rawRemain
                     .Where(i => i.Key.StartsWith(key))
                     .ToArray();
 
-                var currentRawSingles = currentRoot
-                    .Where(tog => tog.Key.Parts.Length - 2 == depth && !tog.Key.HasSubKeys(key))
-                    .Select(kvp =>
-                    {
-                        var value = kvp.Values;
-                        var rawSingleTranslation = new RawSingleTranslation(kvp.Key.Parts.Last(), value);
-                        return rawSingleTranslation;
-                    })
+                var currentRawSingles = currentRows
+                    .Where(row => row.Key.Parts.Length - 2 == depth && !row.Key.HasSubKeys(key))
+                    .Select(row => new RawSingleTranslation(row.Key.Parts.Last(), row.Values))
                     .ToArray();
 
                 // Rows at least two segments below this group are grouped again one level deeper.
-                var currentRawJson = currentRoot
-                        .Where(tog => tog.Key.Parts.Length - 2 > depth)
+                var deeperRows = currentRows
+                        .Where(row => row.Key.Parts.Length - 2 > depth)
                     .ToArray();
 
-                if (currentRawJson.Length == 0)
+                if (deeperRows.Length == 0)
                 {
                     var subGroups = new RawTranslationGroup[0];
                     result.Add(new RawTranslationGroup(key, subGroups, currentRawSingles));
                 }
                 else
                 {
-                    var subGroups = Group(currentRawJson, depth + 1, key);
+                    var subGroups = Group(deeperRows, depth + 1, key);
                     result.Add(new RawTranslationGroup(key, subGroups, currentRawSingles));
                 }
 
