@@ -44,13 +44,12 @@ namespace LanguageGenerator.Transformer
                 .Select(sg => Convert(sg, langIndex))
                 .ToArray();
 
-            var rawSingleTranslations = rawTranslationGroup
+            var translations = rawTranslationGroup
                 .RawSingleTranslations
                 .Select(st => Convert(st, langIndex))
                 .ToArray();
 
-            var group = new TranslationGroup(rawTranslationGroup.Key.Name, subGroups, rawSingleTranslations);
-            return group;
+            return new TranslationGroup(rawTranslationGroup.Key.Name, subGroups, translations);
         }
 
         private Translation Convert(RawSingleTranslation rawSingleTranslation, int langIndex)
@@ -64,8 +63,7 @@ namespace LanguageGenerator.Transformer
                 // empty value is kept.
                 value = rawSingleTranslation.Values[_defaultLanguageIndex];
             }
-            var translation = new Translation(rawSingleTranslation.Key, value);
-            return translation;
+            return new Translation(rawSingleTranslation.Key, value);
         }
 
         /// <summary>

@@ -43,20 +43,18 @@ namespace LanguageGenerator.Transformer
                 .Select(sg => Convert(sg, langIndex))
                 .ToArray();
 
-            var rawSingleTranslations = rawTranslationGroup
+            var translations = rawTranslationGroup
                 .RawSingleTranslations
                 .Select(st => Convert(st, langIndex))
                 .ToArray();
 
-            var group = new TranslationGroup(rawTranslationGroup.Key.Name, subGroups, rawSingleTranslations);
-            return group;
+            return new TranslationGroup(rawTranslationGroup.Key.Name, subGroups, translations);
         }
 
         private Translation Convert(RawSingleTranslation rawSingleTranslation, int langIndex)
         {
             // Empty cells stay empty, and a short row throws IndexOutOfRangeException.
-            var translation = new Translation(rawSingleTranslation.Key, rawSingleTranslation.Values[langIndex]);
-            return translation;
+            return new Translation(rawSingleTranslation.Key, rawSingleTranslation.Values[langIndex]);
         }
     }
 }
