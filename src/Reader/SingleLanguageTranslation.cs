@@ -8,10 +8,10 @@ namespace LanguageGenerator.Reader
         public string Language { get; }
         public TranslationGroup Group { get; }
 
-        public SingleLanguageTranslation(string language, TranslationGroup @group)
+        public SingleLanguageTranslation(string language, TranslationGroup group)
         {
             Language = language;
-            Group = @group;
+            Group = group;
         }
 
         public override string ToString()
